@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+
+namespace Parsing
+{
+    internal class StrictSequence : Rule
+    {
+        public StrictSequence(params Matcher[] matchers)
+            : base(matchers)
+        {
+        }
+
+        public override MatchResult Match(IList<Matcher> input, IEnumerable<Matcher> captured = null)
+        {
+            // On failure the untouched original input and captures are returned, discarding any
+            // progress made by earlier sub-rules.
+            MatchResult @out;
+            IList<Matcher> rest = input;
+            var initial = captured ?? new List<Matcher>();
+            var found = initial;
+
+            foreach (var m in this.Matchers)
+            {
+                var result = m.Match(rest, found);
+                rest = result.Remaining;
+                found = result.Captured;
+
+                // Checked after updating rest and found, but those updates are unused on failure.
+                if (!result.Success)
+                {
+                    @out = new MatchResult(false, input, initial);
+                    return @out;
+                }
+            }
+
+            // With no sub-rules this succeeds with the input unchanged.
+            @out = new MatchResult(true, rest, found);
+            return @out;
+        }
+    }
+}
