@@ -1,7 +1,7 @@
 namespace Parsing
 {
     /// <summary>
-    /// No sub-rules, so Match returns the input unchanged and succeeds.
+    /// [options]: DocoptParser adds as sub-rules the Options-section options that the pattern does not name.
     /// </summary>
     internal class EmptySequence : PermissiveSequence
     {

@@ -145,7 +145,7 @@ _arguments=new DocoptParser().Apply(UsageText, argv, exit, help, optionsFirst,st
         }
     public                                               IDictionary <string,ParsedValue> ParsedValues                            {get{return _arguments;}}
     public                                               System.Boolean            CmdCommand                                    {get{return _arguments["command"].True;}}
-public string ArgOptionalArg {get{return _arguments["[OPTIONALARG]"].ToString();}}
+public string ArgOptionalArg {get{return _arguments["OPTIONALARG"].ToString();}}
 public string ArgArg {get{return _arguments["ARG"].ToString();}}
 public string OptLong {get{return _arguments["--long"].ToString();}}
 public System.Boolean OptSwitch {get{return _arguments["--switch"].True;}}

@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+
+namespace Parsing
+{
+    // An option such as -o or --long; whether it takes an argument is in DocoptParser's table.
+    internal class Option : NamedElement
+    {
+        public Option(string name, ParsedValue value = null)
+            : base(name, value)
+        {
+        }
+
+        public override ResolveResult Resolve(IList<Matcher> matchers)
+        {
+            for (int k = 0; k < matchers.Count; k++)
+            {
+                if (matchers[k] is Option && matchers[k].Name == Name)
+                {
+                    return new ResolveResult(k, matchers[k]);
+                }
+            }
+
+            return new ResolveResult();
+        }
+    }
+}

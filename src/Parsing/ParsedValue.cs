@@ -1,0 +1,25 @@
+using System.Collections;
+
+namespace Parsing
+{
+    public class ParsedValue
+    {
+        private readonly object _value;
+
+        public ParsedValue(object value)
+        {
+            _value = value;
+        }
+
+        public bool True => _value is bool given && given;
+
+        public ArrayList Collection => _value as ArrayList;
+
+        public bool IsExplicit => _value is ArrayList;
+
+        public override string ToString()
+        {
+            return _value?.ToString();
+        }
+    }
+}

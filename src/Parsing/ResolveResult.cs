@@ -1,0 +1,20 @@
+namespace Parsing
+{
+    internal class ResolveResult
+    {
+        public ResolveResult()
+            : this(-1, null)
+        {
+        }
+
+        public ResolveResult(int index, Matcher match)
+        {
+            Index = index;
+            Match = match;
+        }
+
+        public int Index { get; }
+
+        public Matcher Match { get; }
+    }
+}
