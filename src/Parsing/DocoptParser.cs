@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 
 namespace Parsing
 {
-    // A command line that does not fit is an ArgumentException, a usage text that can't be read a FormatException.
+    // Argv that does not fit throws ArgumentException; a usage text that can't be read, FormatException.
     public class DocoptParser
     {
         private Dictionary<string, bool> _takesArgument;
@@ -25,8 +25,7 @@ namespace Parsing
             var lines = new List<Matcher>();
             foreach (var line in usage.Substring(6).Split('\n').Where(l => l.Trim() != ""))
             {
-                var words = Regex.Replace(line, @"([()\[\]|]|\.\.\.)", " $1 ").Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-                var tokens = new Queue<string>(words.Skip(1));
+                var tokens = new Queue<string>(Regex.Replace(line, @"([()\[\]|]|\.\.\.)", " $1 ").Split((char[])null, StringSplitOptions.RemoveEmptyEntries).Skip(1));
                 lines.Add(new StrictSequence(ParseChoice(tokens)));
                 if (tokens.Count > 0)
                 {
@@ -61,13 +60,9 @@ namespace Parsing
                         items.Add(new DisplayLabel(null, new ParsedValue(arg)));
                         positional |= optionsFirst;
                     }
-                    else if (help && (arg == "-h" || arg == "--help"))
+                    else if ((help && (arg == "-h" || arg == "--help")) || (version != null && arg == "--version"))
                     {
-                        throw new ArgumentException(doc);
-                    }
-                    else if (version != null && arg == "--version")
-                    {
-                        throw new ArgumentException(version.ToString());
+                        throw new ArgumentException(arg == "--version" ? version.ToString() : doc);
                     }
                     else
                     {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 namespace Parsing
 {
-    // An option such as -o or --long; whether it takes an argument is in DocoptParser's table.
     internal class Option : NamedElement
     {
         public Option(string name, ParsedValue value = null)

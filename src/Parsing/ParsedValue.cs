@@ -11,7 +11,7 @@ namespace Parsing
             _value = value;
         }
 
-        public bool True => _value is bool given && given;
+        public bool True => _value is true;
 
         public ArrayList Collection => _value as ArrayList;
 

@@ -3,7 +3,6 @@ namespace Parsing
     internal class ResolveResult
     {
         public ResolveResult()
-            : this(-1, null)
         {
         }
 

@@ -12,7 +12,7 @@ namespace RandomPasswords
     {
         public PasswordGenerator()
         {
-            ServiceUri = new Uri("https://passwords.example/");
+            ServiceUri = new Uri(Environment.GetEnvironmentVariable("PASSWORDS_SERVICE_URI") ?? "https://passwords.example/");
         }
         public string GeneratePassword(int length)
         {
@@ -89,7 +89,7 @@ Console.WriteLine(AssemblyInfo());Console.WriteLine(Usage());Environment.Exit(0)
         }
         static string Usage()
         {
-return string.Format("Usage:\r\n  {0} LENGTH [-s | --pronounceable [--wordSeparator WORDSEPARATOR]] [--charset=CHARSET] [--type=TYPE]\r\n\r\nCHARSET: {{{1}}}\r\nTYPE: {{{2}}}\r\nWORDSEPARATOR: {{{3}}}\r\n",System.AppDomain.CurrentDomain.FriendlyName,GetNames(typeof(PasswordGenerator.PasswordCharset)),GetNames(typeof(PasswordGenerator.PasswordType)),GetNames(typeof(PasswordGenerator.PasswordSeparator)));
+return string.Format("Usage:\r\n  {0} LENGTH [-s | --pronounceable [--wordSeparator=WORDSEPARATOR]] [--charset=CHARSET] [--type=TYPE]\r\n\r\nCHARSET: {{{1}}}\r\nTYPE: {{{2}}}\r\nWORDSEPARATOR: {{{3}}}\r\n",System.AppDomain.CurrentDomain.FriendlyName,GetNames(typeof(PasswordGenerator.PasswordCharset)),GetNames(typeof(PasswordGenerator.PasswordType)),GetNames(typeof(PasswordGenerator.PasswordSeparator)));
         }
         static string GetNames(Type @enum)
         {
