@@ -27,7 +27,7 @@ namespace RandomPasswords.Tests
         [Theory]
         [InlineData("12", "^[A-Za-z0-9]{12}$")]
         [InlineData("20 --charset=numeric", "^[0-9]{20}$")]
-        [InlineData("16 --pronounceable --wordSeparator=period --type=pronounceable", @"^(?=.*\.).{16}$")]
+        [InlineData("16 --pronounceable --wordSeparator=period", @"^(?=.*\.).{16}$")]
         public void PrintsAPassword(string line, string pattern)
         {
             Assert.Matches(pattern, Run(line).Output);
@@ -38,7 +38,7 @@ namespace RandomPasswords.Tests
         {
             Assert.Contains("--charset options are", Run("12 --charset=bogus").Error);
             Assert.Contains("Length must be between 8 and 64.", Run("4").Error);
-            Assert.Contains("--wordSeparator is only valid", Run("12 --pronounceable --wordSeparator=period").Error);
+            Assert.Contains("--wordSeparator is only valid", Run("12 --pronounceable --wordSeparator=period --type=random").Error);
         }
     }
 }

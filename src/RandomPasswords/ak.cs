@@ -73,7 +73,7 @@ namespace RandomPasswords
         static void Main(string[] argv)
         {
 try{var docopt=new DocoptParser();docopt.Quit+=new System.EventHandler<ParseEventArgs>(HandleCliExit);var args=docopt.Apply(Usage(),argv,false,null,false,true);var length=int.Parse(args["LENGTH"].ToString());var chars=PasswordGenerator.PasswordCharset.MixedCaseAlphaNumeric;if(args["--charset"]!=null) if(!Enum.TryParse(args["--charset"].ToString(),true,out chars))
-   throw new System.ArgumentException(String.Format("--charset options are {{{0}}}",GetNames(typeof(PasswordGenerator.PasswordCharset))));var type=PasswordGenerator.PasswordType.Random;if(args["--type"]!=null) if(!Enum.TryParse(args["--type"].ToString(),true,out type))
+   throw new System.ArgumentException(String.Format("--charset options are {{{0}}}",GetNames(typeof(PasswordGenerator.PasswordCharset))));var type=args["--pronounceable"].True?PasswordGenerator.PasswordType.Pronounceable:PasswordGenerator.PasswordType.Random;if(args["--type"]!=null) if(!Enum.TryParse(args["--type"].ToString(),true,out type))
    throw new System.ArgumentException(String.Format("--type options are {{{0}}}",GetNames(typeof(PasswordGenerator.PasswordType))));var wordSeparator=PasswordGenerator.PasswordSeparator.Hyphen;if(args["--wordSeparator"]!=null)
 {if(type!=PasswordGenerator.PasswordType.Pronounceable)
    throw new System.ArgumentException(String.Format("--wordSeparator is only valid on --type={0}",GetNames(typeof(PasswordGenerator.PasswordType))));if(!Enum.TryParse(args["--wordSeparator"].ToString(),true,out wordSeparator))
