@@ -13,7 +13,6 @@ namespace Parsing
         {
             // On failure the untouched original input and captures are returned, discarding any
             // progress made by earlier sub-rules.
-            MatchResult @out;
             IList<Matcher> rest = input;
             var initial = captured ?? new List<Matcher>();
             var found = initial;
@@ -27,14 +26,12 @@ namespace Parsing
                 // Checked after updating rest and found, but those updates are unused on failure.
                 if (!result.Success)
                 {
-                    @out = new MatchResult(false, input, initial);
-                    return @out;
+                    return new MatchResult(false, input, initial);
                 }
             }
 
             // With no sub-rules this succeeds with the input unchanged.
-            @out = new MatchResult(true, rest, found);
-            return @out;
+            return new MatchResult(true, rest, found);
         }
     }
 }
