@@ -16,22 +16,22 @@ namespace Parsing
         public override MatchResult Match(IList<Matcher> input, IEnumerable<Matcher> captured = null)
         {
             IEnumerable<Matcher> found;
-            IList<Matcher> _input = input;
+            IList<Matcher> rest = input;
             found = captured ?? new List<Matcher>();
 
             // A failed sub-rule is not rolled back; whatever it returns as remaining input and
             // captures is carried into the next sub-rule.
             foreach (var matcher in Matchers)
             {
-                var result = matcher.Match(_input, found);
+                var result = matcher.Match(rest, found);
 
-                _input = result.Remaining;
+                rest = result.Remaining;
                 found = result.Captured;
             }
 
             // Succeeds even when every sub-rule failed, so the caller cannot tell a match from no
             // progress.
-            return new MatchResult(true, _input, found);
+            return new MatchResult(true, rest, found);
         }
     }
 }
