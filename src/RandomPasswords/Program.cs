@@ -72,7 +72,7 @@ namespace RandomPasswords
     {
         static void Main(string[] argv)
         {
-try{var docopt=new DocoptParser();docopt.Quit+=new System.EventHandler<ParseEventArgs>(HandleCliExit);var args=docopt.Apply(Usage(),argv,false,null,false,true);var length=int.Parse(args["LENGTH"].ToString());var chars=PasswordGenerator.PasswordCharset.MixedCaseAlphaNumeric;if(args["--charset"]!=null) if(!Enum.TryParse(args["--charset"].ToString(),true,out chars))
+try{var docopt=new DocoptParser();docopt.Quit+=HandleCliExit;var args=docopt.Apply(Usage(),argv,false,null,false,true);var length=int.Parse(args["LENGTH"].ToString());var chars=PasswordGenerator.PasswordCharset.MixedCaseAlphaNumeric;if(args["--charset"]!=null) if(!Enum.TryParse(args["--charset"].ToString(),true,out chars))
    throw new System.ArgumentException(String.Format("--charset options are {{{0}}}",GetNames(typeof(PasswordGenerator.PasswordCharset))));var type=args["--pronounceable"].True?PasswordGenerator.PasswordType.Pronounceable:PasswordGenerator.PasswordType.Random;if(args["--type"]!=null) if(!Enum.TryParse(args["--type"].ToString(),true,out type))
    throw new System.ArgumentException(String.Format("--type options are {{{0}}}",GetNames(typeof(PasswordGenerator.PasswordType))));var wordSeparator=PasswordGenerator.PasswordSeparator.Hyphen;if(args["--wordSeparator"]!=null)
 {if(type!=PasswordGenerator.PasswordType.Pronounceable)
@@ -85,7 +85,7 @@ Console.WriteLine(AssemblyInfo());Console.WriteLine(Usage());Environment.Exit(0)
         }
         static string AssemblyInfo()
         {
-          var asmCurrent=System.Reflection.Assembly.GetEntryAssembly();var ver=System.Diagnostics.FileVersionInfo.GetVersionInfo(asmCurrent.Location);var sb=new StringBuilder();sb.AppendFormat("{0} v{1}",ver.ProductName,ver.ProductVersion.ToString());sb.AppendLine();sb.AppendFormat("{0}",ver.LegalCopyright);return sb.ToString();
+          var asmCurrent=System.Reflection.Assembly.GetEntryAssembly();var ver=System.Diagnostics.FileVersionInfo.GetVersionInfo(asmCurrent.Location);var sb=new StringBuilder();sb.AppendFormat("{0} v{1}",ver.ProductName,ver.ProductVersion);sb.AppendLine();sb.AppendFormat("{0}",ver.LegalCopyright);return sb.ToString();
         }
         static string Usage()
         {
